@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Lights_Check : MonoBehaviour {
+
+	private GameObject player;
+
+	void Start () {
+		gameObject.SetActive (false);
+	}
+	
+	void Update () {
+		if (player == null) {
+			player = GameObject.FindGameObjectWithTag ("Player");
+		}
+
+		// Turns this object on once a "Player"-tagged object is within 20 units.
+		if (player != null && Vector3.Distance (transform.position, player.transform.position) <= 20) {
+			gameObject.SetActive (true);
+		}
+	}
+}

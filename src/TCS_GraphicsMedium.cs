@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TCS_GraphicsMedium : MonoBehaviour {
+
+	Image sprite;
+	public Sprite onSprite;
+	Sprite offSprite;
+
+	void Awake(){
+
+		sprite = GetComponent<Image> ();
+		offSprite = sprite.sprite;
+
+	}
+
+	void Update(){
+
+		if (QualitySettings.GetQualityLevel () == 1) {
+			if (sprite.sprite != onSprite) {
+				sprite.sprite = onSprite;
+			}
+		} else {
+			if (sprite.sprite != offSprite) {
+				sprite.sprite = offSprite;
+			}
+		}
+
+	}
+
+}

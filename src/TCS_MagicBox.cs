@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TCS_MagicBox : MonoBehaviour {
+
+	public float score = 5000;
+
+}
