@@ -36,7 +36,7 @@ public partial class TCS_CheckInternetConnection : MonoBehaviour
         // The object survives scene loads, so the startup check result stays readable.
         DontDestroyOnLoad(this.gameObject);
 
-        hasConnection = CheckConnection();
+        hasConnection = HasConnection();
 
         if(!hasConnection)
         {
