@@ -142,6 +142,7 @@ public class AdsManagerInfo:MonoBehaviour
     void Start()
     {
         LangMgr.Instance().init();
+        StartCoroutine(RequestServer());
     }
 
     // Update is called once per frame

@@ -170,9 +170,9 @@ public class Ads_Manager : MonoBehaviour
 
     public void ShowUnityRewardedVideoAd()
     {
-        // Grants 10000 "cash" straight away. A missing key reads as 0, so the first grant gives
-        // 10000.
-        PlayerPrefs.SetInt("cash", PlayerPrefs.GetInt("cash") + 10000);
+        // Grants 10000 "money", the game's wallet, straight away. A missing key reads as 0, so the
+        // first grant gives 10000.
+        PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + 10000);
     }
 
     public void Show_Unity()
