@@ -29,8 +29,8 @@ public static class Commands
                 Host.PressKey(Enum.Parse<KeyCode>(rest));
                 return "";
             case "axis":
-                string[] axis = rest.Split(' ');
-                Host.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
+                int cut = rest.LastIndexOf(' ');
+                Host.SetAxis(rest.Substring(0, cut), float.Parse(rest.Substring(cut + 1), CultureInfo.InvariantCulture));
                 return "";
             case "wait":
                 Host.RunSeconds(float.Parse(rest, CultureInfo.InvariantCulture));

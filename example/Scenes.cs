@@ -137,7 +137,7 @@ public static class Scenes
         }
         car.tag = "Player";
         car.AddComponent<TCS_PlayerHandler>();
-        car.AddComponent<TCS_SetCOM>().COM = Obj("COM", car).transform;
+        car.AddComponent<TCS_SetCOM>().COM = Obj("COM", car, 0f, -0.2f, 0.1f).transform;
         WheelCollider wheel = Obj("Wheel", car, 0.8f, -0.3f, 1.2f).AddComponent<WheelCollider>();
         wheel.radius = 0.3f;
         Obj("Projector", car).AddComponent<TCS_ProjectorRotation>();

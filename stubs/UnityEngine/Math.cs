@@ -92,8 +92,8 @@ namespace UnityEngine
                 float m12 = 2f * (y * z - w * x), m02 = 2f * (x * z + w * y), m22 = 1f - 2f * (x * x + y * y);
                 float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
                 float m20 = 2f * (x * z - w * y), m00 = 1f - 2f * (y * y + z * z);
-                float ex = Mathf.Asin(Mathf.Clamp(-m12, -1f, 1f)), ey, ez;
-                if (Math.Abs(m12) < 0.9999f)
+                float cx = (float)Math.Sqrt(m02 * m02 + m22 * m22), ex = Mathf.Atan2(-m12, cx), ey, ez;
+                if (cx > 1e-4f)
                 {
                     ey = Mathf.Atan2(m02, m22);
                     ez = Mathf.Atan2(m10, m11);
