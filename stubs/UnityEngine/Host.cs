@@ -22,7 +22,7 @@ namespace UnityEngine
         sealed class SceneEntry { internal string name; internal int index; internal Action builder; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Timed> invokes = new List<Timed>();
+        static readonly List<Timed> invokes = new List<Timed>();
         static readonly List<GameObject> asleep = new List<GameObject>();
         static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -43,7 +43,6 @@ namespace UnityEngine
         /// <summary>Set when the game called Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        internal static int ActiveSceneHandle { get { return sceneCount; } }
         internal static Scene ActiveScene { get { return active == null ? new Scene() : new Scene(active.name, active.index); } }
 
         // ---- host-side calls -------------------------------------------------------------------
@@ -134,12 +133,12 @@ namespace UnityEngine
 
         /// <summary>Calls a method (any access) on a component, converting a text argument to the
         /// parameter's type; this is what a button's onClick entry does.</summary>
-        public static object Call(Component target, string method, object arg, bool report = true)
+        public static object Call(Component target, string method, object arg)
         {
             MethodInfo m = Method(target.GetType(), method, arg == null ? 0 : 1) ?? Method(target.GetType(), method, 0);
             if (m == null)
             {
-                if (report) LogError(target.GetType().Name + " has no method " + method);
+                LogError(target.GetType().Name + " has no method " + method);
                 return null;
             }
             object[] args = m.GetParameters().Length == 0 ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
@@ -230,10 +229,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
         {
             invokes.Add(new Timed { owner = owner, method = method, at = Time.time + delay, repeat = repeat });
-        }
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
         // ---- coroutines ------------------------------------------------------------------------
@@ -348,7 +343,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj, float delay)
         {
-            if (obj) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            if (obj) doomed.Add(new KeyValuePair<Object, float>(obj, delay > 0f ? Time.time + delay : float.MinValue));
         }
 
         static void DestroyNow(GameObject go)

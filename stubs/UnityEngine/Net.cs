@@ -14,7 +14,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         public string text { get; private set; } = "";
         public string error { get; private set; }
@@ -43,8 +43,6 @@ namespace UnityEngine
             }
             isDone = true;
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaObject

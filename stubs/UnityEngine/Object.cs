@@ -52,7 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool register)
         {
@@ -113,7 +112,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) { return Host.Active().FirstOrDefault(go => go.name == name); }
         public static GameObject FindGameObjectWithTag(string tag) { return Host.Active().FirstOrDefault(go => go.tag == tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Active().Where(go => go.tag == tag).ToArray(); }
     }
 
     public class Component : Object
@@ -159,9 +157,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Host.CancelInvokes(this, null); }
-        public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Host.invokes.Any(i => i.owner == this && i.method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -173,12 +168,10 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Host.StopCoroutines(this, co => co.name == methodName); }
         public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, co => co == routine); }
         public void StopAllCoroutines() { Host.StopCoroutines(this, co => true); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);

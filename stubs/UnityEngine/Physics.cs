@@ -1,6 +1,6 @@
 // Stand-in for the engine's physics, kept plain: a Rigidbody moves by its velocity (no gravity, no
 // drag); BoxColliders are axis-aligned boxes that send OnTriggerEnter or OnCollisionEnter when they
-// begin to overlap; two moving bodies that collide swap velocities; Raycast hits the nearest box.
+// begin to overlap (one of them with a Rigidbody); two moving bodies that collide swap velocities; Raycast hits the nearest box.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -48,14 +48,14 @@ namespace UnityEngine
 
     public struct WheelHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float force, forwardSlip, sidewaysSlip;
     }
 
     public class WheelCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.4f, suspensionDistance = 0.2f, brakeTorque, motorTorque, steerAngle;
+        public float radius = 0.4f, suspensionDistance = 0.2f, brakeTorque;
         public bool GetGroundHit(out WheelHit hit)
         {
             hit = new WheelHit();
@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
         public Transform transform { get { Rigidbody rb = collider.attachedRigidbody; return rb != null ? rb.transform : collider.transform; } }

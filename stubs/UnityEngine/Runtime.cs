@@ -15,7 +15,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float fixedTime { get; internal set; }
+        internal static float fixedTime;
         internal static float frameTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
@@ -45,7 +45,6 @@ namespace UnityEngine
     {
         public static Logger unityLogger { get; } = new Logger();
         public static void Log(object message) { if (unityLogger.logEnabled) Host.Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { if (unityLogger.logEnabled) Host.LogError(message == null ? "Null" : message.ToString()); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
