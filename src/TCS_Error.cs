@@ -31,12 +31,13 @@ public class TCS_Error : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the popup content with the given message.
+    /// Shows the popup content with the given message, and hides it again after 3 seconds.
     /// </summary>
     public void ShowError(string info, ErrorType type)
     {
         content.SetActive(true);
         infoText.text = info;
+        StartCoroutine(Close());
     }
 
     /// <summary>

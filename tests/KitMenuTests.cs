@@ -57,6 +57,8 @@ public class KitMenuTests : GameTest
         Run("click BuyVehicle");
         Assert.Equal("You have to earn 25000 tokens too. Or you can buy tokens from here!", Text("Info"));
         Assert.True(Shown("Info"));
+        Run("wait 3.1");
+        Assert.False(Shown("Info"));
         PlayerPrefs.SetInt("PlayerCoins", 30000);
         Run("click BuyVehicle");
         Assert.Equal(5000, PlayerPrefs.GetInt("PlayerCoins"));
