@@ -268,10 +268,15 @@ namespace UnityEngine
                 IEnumerator top = co.stack.Peek();
                 bool moved;
                 try { moved = top.MoveNext(); }
-                catch (Exception e) { LogException(e, co.owner.GetType().Name + " coroutine"); moved = false; co.stack.Clear(); co.stack.Push(top); }
+                catch (Exception e)
+                {
+                    LogException(e, co.owner.GetType().Name + " coroutine");
+                    co.stack.Clear();
+                    moved = false;
+                }
                 if (!moved)
                 {
-                    co.stack.Pop();
+                    if (co.stack.Count > 0) co.stack.Pop();
                     if (co.stack.Count == 0) { co.done = true; coroutines.Remove(co); }
                     continue;
                 }
