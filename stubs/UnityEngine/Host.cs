@@ -33,8 +33,8 @@ namespace UnityEngine
         static SceneEntry active, pending;
         static int sceneCount;
         static bool inFrame, building;
-        internal static int frame;
-        internal static float fixedClock;
+        static int frame;
+        static float fixedClock;
 
         /// <summary>Every line the scripts logged, in order.</summary>
         public static readonly List<string> Log = new List<string>();
