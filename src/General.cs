@@ -102,7 +102,7 @@ public class General : MonoBehaviour {
 		}
 
 		// The scene with build index 6 never bends. The bend moves toward randY at 0.25 per
-		// second, so going from 0 to 1.5 takes 6 s.
+		// second, so going from 0 to 1.5 takes 6 s; within one step of randY it has arrived.
 		if (_buildIndex != 6 && move == true) {
 			if(curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y < randY){
 				curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y += Time.deltaTime/4;
@@ -110,7 +110,7 @@ public class General : MonoBehaviour {
 			if(curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y > randY){
 				curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y -=  Time.deltaTime/4;
 			}
-			if(curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y == randY){
+			if(Mathf.Abs(curveController.GetComponent<CurvedWorld_Controller>()._V_CW_Bend_Y - randY) <= Time.deltaTime/4){
 				move = false;
 			}
 		}

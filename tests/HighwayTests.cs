@@ -233,5 +233,7 @@ public class HighwayTests : GameTest
         Run("wait 3");
         Assert.NotEqual(0f, curve._V_CW_Bend_Y);
         Assert.InRange(curve._V_CW_Bend_Y, -1.5f, 1.5f);
+        float first = Find<General>().randY;
+        Assert.True(WaitUntil(() => Find<General>().randY != first, 20f));
     }
 }
