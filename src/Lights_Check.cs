@@ -5,7 +5,7 @@ public class Lights_Check : MonoBehaviour {
 	private GameObject player;
 
 	void Start () {
-		gameObject.SetActive (false);
+		GetComponent<Light> ().enabled = false;
 	}
 	
 	void Update () {
@@ -13,9 +13,9 @@ public class Lights_Check : MonoBehaviour {
 			player = GameObject.FindGameObjectWithTag ("Player");
 		}
 
-		// Turns this object on once a "Player"-tagged object is within 20 units.
+		// Turns the light on once a "Player"-tagged object is within 20 units.
 		if (player != null && Vector3.Distance (transform.position, player.transform.position) <= 20) {
-			gameObject.SetActive (true);
+			GetComponent<Light> ().enabled = true;
 		}
 	}
 }

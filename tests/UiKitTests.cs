@@ -72,7 +72,8 @@ public class UiKitTests : GameTest
         Run("click GameTypes", "click Stages", "click SelectCity", "click StartScene", "wait 0.2");
         GameObject police = Obj("Police(Clone)");
         Assert.Equal(new Vector3(0f, -0.2f, 0.1f), police.GetComponent<Rigidbody>().centerOfMass);
-        Assert.False(Shown("StreetLight"));
+        Light streetLight = Obj("StreetLight").GetComponent<Light>();
+        Assert.False(streetLight.enabled);
         Assert.Equal("Battery", Obj("Battery").tag);
         Assert.Equal("FiveHundredCoins", Obj("500 Coins").tag);
 
@@ -83,6 +84,9 @@ public class UiKitTests : GameTest
         Assert.NotEqual(0f, police.transform.eulerAngles.y);
         Assert.Contains(police.GetComponent<TCS_LightsSiren>().lightGroup1.Concat(police.GetComponent<TCS_LightsSiren>().headLights), l => l.intensity != 1f);
         Assert.True(Obj("MagicBox").GetComponent<BoxCollider>().enabled);
+        streetLight.transform.position = police.transform.position + Vector3.up * 5f;
+        Run("wait 0.1");
+        Assert.True(streetLight.enabled);
         Assert.DoesNotContain(Host.Objects, o => o.name == "StartEffect");
         Assert.Contains(Obj("Collectables").GetComponentsInChildren<Transform>().Skip(1), t => t.eulerAngles.y != 0f);
     }
