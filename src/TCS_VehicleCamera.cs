@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Follows the player car from behind. The highway camera stays straight behind along the road, the
-/// other one turns with the car; reverseCam looks from the front instead.
+/// Follows the player car from behind. The highway camera stays straight behind along the road with
+/// the rotation it is given; the other one turns its yaw with the car and keeps its own pitch.
+/// reverseCam puts it in front of the car instead.
 /// </summary>
 public class TCS_VehicleCamera : MonoBehaviour {
 
@@ -29,7 +30,9 @@ public class TCS_VehicleCamera : MonoBehaviour {
 			back = -back;
 
 		transform.position = playerCar.position + back * distance + Vector3.up * height;
-		transform.LookAt (playerCar);
+
+		if (!highwayCam)
+			transform.eulerAngles = new Vector3 (transform.eulerAngles.x, playerCar.eulerAngles.y, transform.eulerAngles.z);
 
 	}
 

@@ -28,6 +28,7 @@ public class ArenaTests : GameTest
         Assert.False(Shown("GameplayCanvas"));
 
         Run("click SkipIntro", "axis Vertical 1");
+        Assert.True(Obj("Camera").transform.InverseTransformPoint(Find<TCS_PlayerHandler>().transform.position).z > 0f);
         Assert.All(AICars(), ai => Assert.True(ai.canControl));
         Assert.False(Shown("SkipIntro"));
         Assert.False(Shown("IntroCamera"));

@@ -170,7 +170,7 @@ public class HighwayTests : GameTest
     [Fact]
     public void GeneralPausesResumesSwitchesCameraAndRestarts()
     {
-        Drive();
+        Transform car = Drive().transform, view = Obj("Camera").transform;
         Run("wait 1", "click PauseButton");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Shown("PausePanel"));
@@ -184,8 +184,10 @@ public class HighwayTests : GameTest
         Assert.False(camera.highwayCam);
         Assert.Equal(-0.3f, camera.height);
         Assert.Equal(-2.9f, camera.distance);
+        Assert.True(view.forward.z > 0.9f);
         Run("click CameraChange");
         Assert.True(camera.highwayCam);
+        Assert.True(view.InverseTransformPoint(car.position).z > 5f);
 
         Run("click PauseButton", "click Restartbutton", "wait 0.1");
         Assert.Equal(2, PlayerPrefs.GetInt("TotalPlays"));

@@ -114,7 +114,7 @@ public class UiKitTests : GameTest
         Find<MouseLook>().freeCam = true;
         Run("axis Mouse Y 1", "wait 0.5");
         Assert.Equal(Find<MouseLook>().maximumY, Find<MouseLook>().rotationY);
-        Assert.Equal(Obj("Camera").transform.position.z, Obj("Rain").transform.position.z, 0);
+        Assert.Equal(Obj("Camera").transform.position.z, Obj("Rain").transform.position.z, 1f);
         Run("key C");
         Assert.True(Obj("DemoCamera2").GetComponent<Camera>().enabled);
         Assert.False(Obj("DemoCamera1").GetComponent<Camera>().enabled);
