@@ -37,7 +37,8 @@ public class TCS_Error : MonoBehaviour
     {
         content.SetActive(true);
         infoText.text = info;
-        StartCoroutine(Close());
+        StopCoroutine("Close");
+        StartCoroutine("Close");
     }
 
     /// <summary>

@@ -57,7 +57,9 @@ public class KitMenuTests : GameTest
         Run("click BuyVehicle");
         Assert.Equal("You have to earn 25000 tokens too. Or you can buy tokens from here!", Text("Info"));
         Assert.True(Shown("Info"));
-        Run("wait 3.1");
+        Run("wait 2", "click BuyVehicle", "wait 1.5");
+        Assert.True(Shown("Info"));
+        Run("wait 1.7");
         Assert.False(Shown("Info"));
         PlayerPrefs.SetInt("PlayerCoins", 30000);
         Run("click BuyVehicle");
