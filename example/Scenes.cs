@@ -216,7 +216,7 @@ public static class Scenes
         Audio(Obj("Soundtracks"), null).gameObject.AddComponent<TCS_Soundtracks>().type = TCS_Soundtracks.Type.MainMenu;
         Add<MixLevels>("MixLevels").masterMixer = new AudioMixer();
         GameObject pause = Obj("PauseCanvas");
-        pause.AddComponent<Canvas>();
+        pause.AddComponent<Canvas>().enabled = false;
         PauseManager pauseManager = pause.AddComponent<PauseManager>();
         pauseManager.paused = new AudioMixerSnapshot { name = "Paused" };
         pauseManager.unpaused = new AudioMixerSnapshot { name = "Unpaused" };

@@ -46,7 +46,7 @@ public class UiKitTests : GameTest
         PauseManager pause = Find<PauseManager>();
         Run("key Escape");
         Assert.Equal(0f, Time.timeScale);
-        Assert.False(pause.GetComponent<Canvas>().enabled);
+        Assert.True(pause.GetComponent<Canvas>().enabled);
         Assert.Equal(new[] { "TransitionTo 0.01" }, pause.paused.calls);
         Run("key Escape");
         Assert.Equal(1f, Time.timeScale);
