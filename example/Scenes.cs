@@ -345,7 +345,7 @@ public static class Scenes
         gameplay.playerCars = PlayerCars();
         Add<TCS_HighwayHandler>("HighwayHandler");
         Add<Light>("Sun").flare = new Flare();
-        GameObject canvas = Hud(gameplay);
+        GameObject canvas = Hud();
 
         TCS_RoadPooling road = Add<TCS_RoadPooling>("RoadPooling");
         road.roads = Enumerable.Range(0, 5).Select(i => Obj("Road" + i, road.gameObject).transform).ToArray();
@@ -403,7 +403,7 @@ public static class Scenes
 
     // What the highway and the arena share: camera, General, LevelManager, the gameplay menu and its
     // canvases, the game-over panel and the viewport. Returns the canvas.
-    static GameObject Hud(TCS_GameplayHandler gameplay)
+    static GameObject Hud()
     {
         GameObject pivot = Obj("VehicleCamera");
         pivot.AddComponent<TCS_VehicleCamera>();
@@ -457,7 +457,6 @@ public static class Scenes
         TCS_GameOverPanel over = Add<TCS_GameOverPanel>("GameOverPanel", menu.gameoverCanvas);
         over.titleText = Label(over.gameObject, "GameOverTitle");
         over.scoreText = Label(over.gameObject, "GameOverScore");
-        Btn(menu.gameoverCanvas, gameplay, "ContinueToGame");
         Btn(menu.gameoverCanvas, menu, "RestartScene");
         Btn(menu.gameoverCanvas, menu, "MainMenu");
         TCS_UAdsWatchVideoToContinue watch = Add<TCS_UAdsWatchVideoToContinue>("WatchVideoToContinue", menu.gameoverCanvas);
@@ -484,7 +483,7 @@ public static class Scenes
         gameplay.spawnPoint = Obj("SpawnPoint", gameplay.gameObject, 0f, 1f, -15f).transform;
         gameplay.playerCars = PlayerCars();
         TCS_ArenaHandler arena = Add<TCS_ArenaHandler>("ArenaHandler");
-        GameObject canvas = Hud(gameplay);
+        GameObject canvas = Hud();
 
         arena.aiCars = Enumerable.Range(1, 3).Select(i => Host.Prefab("AICar" + i)).ToArray();
         arena.aiSpawnPositions = Enumerable.Range(0, 4).Select(i => Obj("AISpawn" + i, arena.gameObject, 0f, 0.7f, -5f + 5f * i).transform).ToArray();

@@ -131,15 +131,21 @@ public class HighwayTests : GameTest
         Assert.False(car.canControl);
         Assert.False(car.engineRunning);
         Assert.Equal(player.totalCoins, PlayerPrefs.GetInt("money"));
-        Assert.True(WaitUntil(() => Shown("GameOverCanvas"), 3f));
+
+        Run("call TCS_GameplayHandler.ContinueToGame", "wait 3");
+        Assert.False(Shown("GameOverCanvas"));
+        Assert.True(player.totalEnergy > 90f);
+        Assert.True(car.canControl);
+        Assert.True(car.engineRunning);
+        float z = player.transform.position.z;
+        Run("wait 0.5");
+        Assert.True(player.transform.position.z > z + 5f);
+
+        player.totalEnergy = 1f;
+        Assert.True(WaitUntil(() => Shown("GameOverCanvas"), 4f));
         Assert.Equal("Out Of Battery", Text("GameOverTitle"));
         Run("wait 0.05");
         Assert.False(Shown("WatchVideoToContinue"));
-
-        Run("click ContinueToGame");
-        Assert.True(player.totalEnergy > 99f);
-        Assert.True(car.canControl);
-        Assert.True(car.engineRunning);
     }
 
     [Fact]
