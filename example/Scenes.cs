@@ -366,7 +366,6 @@ public static class Scenes
         TCS_CoinsPooling coins = Obj("CoinsPooling", y: 0.7f).AddComponent<TCS_CoinsPooling>();
         coins.coins = new[] { "TwentyFiveCoins", "FiftyCoins", "HundredCoins", "FiveHundredCoins" }.Select(Host.Prefab).ToArray();
         coins.trafficCarsSpawnLines = traffic.lines;
-        coins.distance = 5000f;
 
         TCS_CollectableObjects collectables = Add<TCS_CollectableObjects>("Collectables");
         collectables.batteryName = "Battery";

@@ -26,7 +26,7 @@ public class TCS_CoinsPooling : MonoBehaviour
     public List<GameObject> pooledObjects = new List<GameObject>();
     public GameObject[] coins;
     public Transform[] trafficCarsSpawnLines;
-    public float distance = 10f;
+    public float distance = 5000f;
 
     void OnEnable()
     {

@@ -57,6 +57,10 @@ public class HighwayTests : GameTest
             Assert.InRange(t.GetComponent<Rigidbody>().velocity.z, 1f, player.GetComponent<Rigidbody>().velocity.z - 1f);
         });
         Assert.All(Find<TCS_CoinsPooling>().pooledObjects, coin => Assert.True(coin.transform.position.z > z - 20f));
+
+        GameObject ahead = Find<TCS_CoinsPooling>().pooledObjects[0];
+        ahead.transform.position = new Vector3(player.transform.position.x, 0.7f, player.transform.position.z + 30f);
+        Assert.True(WaitUntil(() => !ahead.activeSelf, 3f));
     }
 
     [Fact]
