@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shows the distance driven. In GameMode 1 it also checks the goal of the saved CurrentLevel every
-/// frame.
+/// frame while the run goes on.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -66,7 +66,7 @@ public class LevelManager : MonoBehaviour
             kiloMeterLabel.text = (meters / 1000f).ToString("0.0");
         }
 
-        if (PlayerPrefs.GetInt("GameMode") == 1 && player != null)
+        if (PlayerPrefs.GetInt("GameMode") == 1 && player != null && TCS_GameplayHandler.Instance.gameStarted)
         {
             LevelController();
         }
@@ -199,8 +199,8 @@ void Level1Checker()
     }
 
     /// <summary>
-    /// Win checks keep firing every frame while the goal holds, so this can start more than once.
-    /// The once flag keeps the coin payout to one.
+    /// Win checks stop once GameOver has ended the run, so this starts once a run. The once flag
+    /// keeps the coin payout to one.
     /// </summary>
     IEnumerator GameWinDelay()
     {

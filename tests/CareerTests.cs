@@ -45,6 +45,7 @@ public class CareerTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("LevelUnLocked"));
         Run("wait 3");
         Assert.Equal(player.totalCoins, PlayerPrefs.GetInt("money"));
+        Assert.Single(Host.Log, line => line.Contains("游戏胜利"));
 
         Run("click OnClickNext", "wait 0.1");
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
