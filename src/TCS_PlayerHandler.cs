@@ -268,7 +268,7 @@ public class TCS_PlayerHandler : MonoBehaviour
 
     private void OnCollisionEnter(Collision col)
     {
-        if (col.gameObject.layer == LayerMask.NameToLayer("TrafficCar"))
+        if (col.gameObject.layer == LayerMask.NameToLayer("TrafficCar") && TCS_GameplayHandler.Instance.gameStarted)
         {
             totalCoins += Mathf.CeilToInt(overSpeedCoins);
             overSpeedCoins = 0;
