@@ -111,7 +111,10 @@ public class TCS_CollectableObjects : MonoBehaviour
             if (!player)
             {
                 // The lookup is retried on later ticks until an object tagged "Player" exists.
-                player = GameObject.FindGameObjectWithTag("Player").transform;
+                GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
+                if (!playerObject)
+                    continue;
+                player = playerObject.transform;
             }
 
             for (int i = 0; i < collectableObjects.Count; i++)
@@ -123,7 +126,7 @@ public class TCS_CollectableObjects : MonoBehaviour
                     // Only active pickups within 50 units of the player turn, and they turn about
                     // the y axis.
                     if (distance < 50f)
-                        collectableObjects[i].transform.Rotate(Vector3.up * objectRotateSpeed * Time.deltaTime);
+                        collectableObjects[i].transform.Rotate(Vector3.up * objectRotateSpeed * 0.04f);
                 }
             }
         }
