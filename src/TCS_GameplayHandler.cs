@@ -97,7 +97,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 			TCS_TrafficPooling.Instance.playerVehicle = newPlayerVehicle.transform;
 			TCS_CoinsPooling.Instance.playerVehicle = newPlayerVehicle.transform;
 
-			newPlayerVehicle.GetComponent<Rigidbody> ().AddRelativeForce (newPlayerVehicle.transform.forward * 100f, ForceMode.Impulse);
+			newPlayerVehicle.GetComponent<Rigidbody> ().AddRelativeForce (Vector3.forward * 100f, ForceMode.Impulse);
 			newPlayerVehicle.GetComponent<RCC_CarControllerV3> ().highspeedsteerAngle = 15f;
 
 
