@@ -49,7 +49,7 @@ public class CarSelection : MonoBehaviour
         }
         money.text = PlayerPrefs.GetInt("money").ToString("F0");
         CheckActiveCar();
-        CheckCarsBoughtsatatus();
+        CheckCarsBoughtStatus();
     }
    
     public void NextButtonFunction()
@@ -187,7 +187,7 @@ public class CarSelection : MonoBehaviour
 
 
 
-    private void CheckCarsBoughtsatatus()
+    private void CheckCarsBoughtStatus()
     {
         
         switch (selectedCar)
