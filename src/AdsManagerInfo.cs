@@ -102,11 +102,11 @@ public class AdsManagerInfo:MonoBehaviour
                         {
                             if (Convert.ToInt32((string)data["1014"]["status"]) == 1)
                             {
-                                Const.autoVedio =  true;
+                                Const.autoVideo =  true;
                             }
                             else
                             {
-                                Const.autoVedio =  false;
+                                Const.autoVideo =  false;
                             }
                         }
                     }
@@ -161,7 +161,7 @@ public class AdsManagerInfo:MonoBehaviour
         // replace any callback that has not fired yet.
         onRewardedSuccessful = onSuccessful;
         Dictionary<string,string> dic = new Dictionary<string, string>();
-        dic.Add("cmd", Const.CMD_SHOW_VIEDO.ToString());
+        dic.Add("cmd", Const.CMD_SHOW_VIDEO.ToString());
 
         sendToNative(dic);
     }
@@ -191,7 +191,7 @@ public class AdsManagerInfo:MonoBehaviour
         // The fail callback has its own slot, so it does not overwrite a pending success callback.
         onRewardedFail = onFail;
         Dictionary<string,string> dic = new Dictionary<string, string>();
-        dic.Add("cmd", Const.CMD_SHOW_VIEDO_FAIL.ToString());
+        dic.Add("cmd", Const.CMD_SHOW_VIDEO_FAIL.ToString());
 
         sendToNative(dic);
     }
@@ -287,7 +287,7 @@ public class AdsManagerInfo:MonoBehaviour
             int cmd = int.Parse(value);
             switch (cmd)
             {
-                case Const.CMD_CLOSE_VIEDO:
+                case Const.CMD_CLOSE_VIDEO:
                     string flag;
                     // A missing flag leaves null, so a video close grants no reward and leaves the
                     // fail callback pending.
@@ -330,12 +330,12 @@ public class Const:MonoBehaviour
 	public const int NATIVE_CMD_VIBRATE = 4;
 	public const int NATIVE_CMD_SHOW_MORE = 5;
 
-	public const int CMD_SHOW_VIEDO = 6;
-	public const int CMD_SHOW_VIEDO_FAIL = -6;
+	public const int CMD_SHOW_VIDEO = 6;
+	public const int CMD_SHOW_VIDEO_FAIL = -6;
 	
 	public const int CMD_SHOW_INTERSTITIAL = 7;
 	
-	public const int CMD_CLOSE_VIEDO = 8;
+	public const int CMD_CLOSE_VIDEO = 8;
 	public const int CMD_CLOSE_INTERSTITIAL = 9;
 
 	public const int CMD_SHOW_BANNER = 10;
@@ -365,5 +365,5 @@ public class Const:MonoBehaviour
 	public static int notchHeight = 0;
 	public static bool forceToExit = false;
 	public static bool excludeForce = true;
-	public static bool autoVedio = false;
+	public static bool autoVideo = false;
 }

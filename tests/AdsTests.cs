@@ -21,7 +21,7 @@ public class AdsTests : GameTest
     static void LaunchAgainst(int port)
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
-        Const.adShow = Const.permanent_banner = Const.autoVedio = false;
+        Const.adShow = Const.permanent_banner = Const.autoVideo = false;
         Const.forceToExit = true;
         try { Relaunch(); }
         finally { Environment.SetEnvironmentVariable("GAME_SERVER", null); }
@@ -37,7 +37,7 @@ public class AdsTests : GameTest
         Assert.True(Const.adShow);
         Assert.True(Const.permanent_banner);
         Assert.False(Const.forceToExit);
-        Assert.True(Const.autoVedio);
+        Assert.True(Const.autoVideo);
     }
 
     [Fact]
