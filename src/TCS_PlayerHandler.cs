@@ -219,8 +219,8 @@ public class TCS_PlayerHandler : MonoBehaviour
                         maxCombo = combo;
                     }
                     RCC_CreateAudioSource.NewAudioSource(gameObject, TCS_Properties.Instance.nearMissAudioClip.name, 0f, 0f, 0.25f, TCS_Properties.Instance.nearMissAudioClip, false, true, true);
-                    TCS_Viewport.Instance.ShowPoints((int)(100 * Mathf.Clamp((float)combo / 1.5f, 1f, 20f)));
-                    totalCoins += (int)(100 * Mathf.Clamp((float)combo / 1.5f, 1f, 20f));
+                    TCS_Viewport.Instance.ShowPoints((int)(100 * Mathf.Clamp(combo / 1.5f, 1f, 20f)));
+                    totalCoins += (int)(100 * Mathf.Clamp(combo / 1.5f, 1f, 20f));
                 }
 
                 currentTrafficCarNameLeft = null;
@@ -251,8 +251,8 @@ public class TCS_PlayerHandler : MonoBehaviour
                         maxCombo = combo;
                     }
                     RCC_CreateAudioSource.NewAudioSource(gameObject, TCS_Properties.Instance.nearMissAudioClip.name, 0f, 0f, 0.25f, TCS_Properties.Instance.nearMissAudioClip, false, true, true);
-                    TCS_Viewport.Instance.ShowPoints((int)(100 * Mathf.Clamp((float)combo / 1.5f, 1f, 20f)));
-                    totalCoins += (int)(100 * Mathf.Clamp((float)combo / 1.5f, 1f, 20f));
+                    TCS_Viewport.Instance.ShowPoints((int)(100 * Mathf.Clamp(combo / 1.5f, 1f, 20f)));
+                    totalCoins += (int)(100 * Mathf.Clamp(combo / 1.5f, 1f, 20f));
                 }
 
                 currentTrafficCarNameRight = null;
@@ -262,8 +262,8 @@ public class TCS_PlayerHandler : MonoBehaviour
 
     private void OnDisable()
     {
-        int currentVolume = PlayerPrefs.GetInt("PlayerCoins");
-        PlayerPrefs.SetInt("PlayerCoins", currentVolume + totalCoins);
+        int currentCoins = PlayerPrefs.GetInt("PlayerCoins");
+        PlayerPrefs.SetInt("PlayerCoins", currentCoins + totalCoins);
     }
 
     private void OnCollisionEnter(Collision col)
@@ -310,6 +310,6 @@ public class TCS_PlayerHandler : MonoBehaviour
         RaycastHit hit;
 
         if (Physics.Raycast(wheelCollider.transform.position, -Vector3.up, out hit, 10f))
-            transform.position = new Vector3(transform.position.x, hit.point.y + gap + (wheelCollider.radius / 1f) + (wheelCollider.suspensionDistance / 2f), transform.position.z);
+            transform.position = new Vector3(transform.position.x, hit.point.y + gap + wheelCollider.radius + (wheelCollider.suspensionDistance / 2f), transform.position.z);
     }
 }
