@@ -10,7 +10,7 @@ public class PlayPopupOpener : PopupOpener {
 
 	public override void OpenPopup()
 	{
-		var popup = Instantiate(popupPrefab) as GameObject;
+		var popup = Instantiate(popupPrefab);
 		popup.SetActive(true);
 		popup.transform.localScale = Vector3.zero;
 		// With worldPositionStays false, the popup keeps its zero local scale under the canvas.

@@ -18,7 +18,7 @@ public class PopupOpener : MonoBehaviour {
 	public virtual void OpenPopup()
 	{
 		
-		var popup = Instantiate(popupPrefab) as GameObject;
+		var popup = Instantiate(popupPrefab);
 		popup.SetActive(true);
 		popup.transform.localScale = Vector3.zero;
 		// With false, the local values above are kept rather than recomputed from world space.

@@ -79,7 +79,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 
 	void SpawnPlayer(int carIndex){
 
-		newPlayerVehicle = Instantiate ((GameObject)playerCars [carIndex].gameObject, spawnPoint.position, spawnPoint.rotation)as GameObject;
+		newPlayerVehicle = Instantiate (playerCars [carIndex], spawnPoint.position, spawnPoint.rotation);
 		newPlayerVehicle.SendMessage ("EnableController", SendMessageOptions.DontRequireReceiver);
 
 		if (_dayType == DayType.night) {

@@ -80,7 +80,7 @@ public class TCS_TrafficPooling : MonoBehaviour {
             {
 
                 // Create Instance
-                GameObject trafficCarObject = Instantiate(trafficCars[i].trafficCar, trafficCars[i].trafficCar.transform.position, trafficCars[i].trafficCar.transform.rotation) as GameObject;
+                GameObject trafficCarObject = Instantiate(trafficCars[i].trafficCar, trafficCars[i].trafficCar.transform.position, trafficCars[i].trafficCar.transform.rotation);
                 // Copies start inactive. They are first placed and activated by ReAlignTraffic
                 // once the player passes them.
                 _trafficCars.Add(trafficCarObject.GetComponent<TCS_TrafficCarController>());
